@@ -371,6 +371,7 @@ public class GameManager : MonoBehaviour
         TotalGameCount++;
         SaveTotalGameCount();
         CheckForUnlock2();
+        CheckForUnlock14();
         SaveCurrentPlayedSkin();
         TimerImage.color = StartColor;
         TimerImage.fillAmount = 1;
