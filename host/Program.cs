@@ -131,9 +131,9 @@ public static class Host
                 parts.Add("sprite " + sprite.sprite?.name + " at " + obj.transform.position + (obj.transform.localScale != Vector3.one ? $" scale {obj.transform.localScale.x:0.##}" : ""));
             }
             ParticleSystem particles = obj.GetComponent<ParticleSystem>();
-            if (particles != null)
+            if (particles != null && particles.isPlaying)
             {
-                parts.Add(particles.isPlaying ? "particles playing" : "particles");
+                parts.Add("particles");
             }
             Button button = obj.GetComponent<Button>();
             if (button != null)

@@ -226,9 +226,9 @@ public static class Scenes
         game.ShadowObj = shadow.gameObject;
 
         game.ParticalParent = Obj("Particles");
-        game.LightSmokeParticleList = Particles("LightSmoke", game.ParticalParent);
-        game.SkinDarkSmokeParticleList = Particles("DarkSmoke", game.ParticalParent);
-        game.SkinPowerParticleList = Particles("Fire", game.ParticalParent);
+        game.LightSmokeParticleList = Particles("LightSmoke", game.ParticalParent, false);
+        game.SkinDarkSmokeParticleList = Particles("DarkSmoke", game.ParticalParent, true);
+        game.SkinPowerParticleList = Particles("Fire", game.ParticalParent, true);
         game.Skin = Skins("Skin");
         game.DarkSkin = Skins("DarkSkin");
         game.BGTintColor = Enumerable.Range(0, 18).Select(i => new Color(i / 17f, 0.5f, 1 - i / 17f)).ToArray();
@@ -276,9 +276,18 @@ public static class Scenes
         Hidden(game.PauseScreen);
     }
 
-    static ParticleSystem[] Particles(string prefix, GameObject parent)
+    /// <summary>
+    /// A particle set for each skin; the looping ones play while shown, and start hidden.
+    /// </summary>
+    static ParticleSystem[] Particles(string prefix, GameObject parent, bool loop)
     {
-        return Enumerable.Range(0, 18).Select(i => Hidden(Obj(prefix + i, parent)).AddComponent<ParticleSystem>()).ToArray();
+        ParticleSystem[] list = Enumerable.Range(0, 18).Select(i => Add<ParticleSystem>(prefix + i, parent)).ToArray();
+        foreach (ParticleSystem particles in list)
+        {
+            particles.loop = loop;
+            particles.gameObject.SetActive(!loop);
+        }
+        return list;
     }
 
     /// <summary>

@@ -313,10 +313,6 @@ namespace UnityEngine
 
         internal static void SetTreeEnabled(GameObject obj, bool enable)
         {
-            if (!obj.activeSelf)
-            {
-                return;
-            }
             foreach (MonoBehaviour script in obj.components.OfType<MonoBehaviour>().ToList())
             {
                 if (enable)
@@ -330,7 +326,7 @@ namespace UnityEngine
                     StopAll(script);
                 }
             }
-            foreach (Transform child in obj.transform.children.ToList())
+            foreach (Transform child in obj.transform.children.Where(c => c.gameObject.activeSelf).ToList())
             {
                 SetTreeEnabled(child.gameObject, enable);
             }

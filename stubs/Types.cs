@@ -183,13 +183,14 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Plays for a second after Play, until Stop.
+    /// Plays for a second after Play, until Stop; a looping one plays while its object is active.
     /// </summary>
     public class ParticleSystem : Component
     {
+        public bool loop;
         private float endTime = -1;
 
-        public bool isPlaying => Time.time < endTime;
+        public bool isPlaying => loop ? gameObject.activeInHierarchy : Time.time < endTime;
 
         public void Play() => endTime = Time.time + 1;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -61,6 +62,11 @@ public class Player
     }
 
     public string Show() => Do("show");
+
+    /// <summary>
+    /// A date as the game saves it, days from today.
+    /// </summary>
+    public static string Day(int days) => DateTime.Now.AddDays(days).ToString(CultureInfo.InvariantCulture);
 
     public Player Restart()
     {

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -20,11 +21,11 @@ public class StreakTests
     [InlineData("2026-03-11", "2026-03-10", 2, 0)]
     public void ConsecutiveDaysFollowTheCalendar(string last, string today, int count, int expected)
     {
-        new Player("ConsecutiveDayCount=" + count, "LastPlayedDate=" + DateTime.Parse(last)).Start();
+        new Player("ConsecutiveDayCount=" + count, "LastPlayedDate=" + DateTime.Parse(last).ToString(CultureInfo.InvariantCulture)).Start();
         UnlockManager unlock = new GameObject("UnlockManager").AddComponent<UnlockManager>();
         unlock.getConsecutiveCount();
         unlock.getLastDateTime();
-        unlock.CurrentDateTime = DateTime.Parse(today);
+        unlock.CurrentDateTime = DateTime.Parse(today, CultureInfo.InvariantCulture);
 
         unlock.CalculateForConsecutiveDays();
 
