@@ -130,6 +130,15 @@ public static class Host
             {
                 parts.Add("sprite " + sprite.sprite?.name + " at " + obj.transform.position + (obj.transform.localScale != Vector3.one ? $" scale {obj.transform.localScale.x:0.##}" : ""));
             }
+            Material material = obj.GetComponent<Renderer>()?.material ?? image?.material;
+            if (material != null && material.color.ToString() != Color.white.ToString())
+            {
+                parts.Add("material " + material.color);
+            }
+            if (obj.GetComponent<Cloth>()?.externalAcceleration.x is float swing && swing != 0)
+            {
+                parts.Add("net swinging");
+            }
             ParticleSystem particles = obj.GetComponent<ParticleSystem>();
             if (particles != null && particles.isPlaying)
             {

@@ -266,7 +266,7 @@ public static class Scenes
         game.SecondChanceFrame = Img("SecondChanceFrame", secondChance.gameObject);
 
         game.PauseButton = Btn("Pause", null, game.PauseGameClick);
-        game.PauseSprite = Art("PauseIcon");
+        game.PauseSprite = game.PauseButton.image.sprite;
         game.PlaySprite = Art("PlayIcon");
         game.PauseScreen = Obj("PauseScreen");
         game.PlayPauseButton = Btn("Resume", game.PauseScreen, game.OnPlayPauseButtonClick);
