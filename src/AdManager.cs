@@ -36,9 +36,15 @@ public class AdManager : MonoBehaviour
         bannerAd.Hide();
     }
 
+    /// <summary>
+    /// Shows nothing once no-ads is owned, whichever screen asks.
+    /// </summary>
     public void ShowInterstitialAd()
     {
-        interstitialAd.Show();
+        if (!UnlockManager.isNoAdUnlocked)
+        {
+            interstitialAd.Show();
+        }
     }
 
     public void RequestAd()

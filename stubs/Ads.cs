@@ -7,9 +7,22 @@ namespace Ads
 {
     public class BannerAd
     {
-        public void Show() => Console.WriteLine("ad: banner shown");
+        private bool shown;
 
-        public void Hide() => Console.WriteLine("ad: banner hidden");
+        public void Show()
+        {
+            shown = true;
+            Console.WriteLine("ad: banner shown");
+        }
+
+        public void Hide()
+        {
+            if (shown)
+            {
+                Console.WriteLine("ad: banner hidden");
+            }
+            shown = false;
+        }
     }
 
     public class InterstitialAd
