@@ -24,6 +24,7 @@ public class StartTests
         Assert.DoesNotContain("interstitial", home);
 
         Assert.Contains("ad: interstitial shown", player.Do("click TapBall", "key Escape", "wait 0.1"));
+        Assert.DoesNotContain("ad:", player.Do("click Skins", "key Escape", "click SkinOK"));
         Assert.Contains("ad: interstitial shown", player.Do("key Escape"));
         Assert.False(Application.isQuitting);
         player.Do("key Escape");
