@@ -243,7 +243,7 @@ public static class Scenes
         game.IncreamentValueText = Txt("Increment");
         game.RefTextStopPos = Obj("IncrementStop", null, 0, 10);
         game.PerfectCountText = Txt("PerfectCount");
-        game.HighScoreText = Txt("NewBest", null, "NEW BEST");
+        game.HighScoreText = Txt("HighScoreText");
         game.AppraisalTextForAll = Txt("Appraisal");
         AnimationScript appraisal = game.AppraisalTextForAll.gameObject.AddComponent<AnimationScript>();
         appraisal.isTextMoveWithScale = true;

@@ -39,7 +39,7 @@ public class StartTests
 
         string play = player.Do("click TapBall");
         Assert.Contains("sound: PlayButton", play);
-        Assert.Contains("scene: Dunk Hit", play);
+        Assert.Contains("scene: " + Scenes.GamePlay, play);
         Assert.Contains("scene: Home", player.Do("wait 1", "key Escape"));
     }
 }
