@@ -357,6 +357,7 @@ public class AnimationScript : MonoBehaviour {
     }
 
     public void MoveHideAnimation() {
+        StopCoroutine("PlayMoveShowAnimation");
         StartCoroutine("PlayMoveHideAnimation");
     }
 

@@ -399,7 +399,7 @@ public class GameManager : MonoBehaviour
         CountIcrValue = 1;
         // The first launch waits half a second, then gives the ball an upward velocity of 16 to
         // start play.
-        StartCoroutine("InitializeGame", 0f);
+        StartCoroutine("InitializeGame");
     }
     public IEnumerator InitializeGame()
     {

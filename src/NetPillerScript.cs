@@ -85,12 +85,14 @@ public class NetPillerScript : MonoBehaviour {
 
     /// <summary>
     /// String-started coroutines can only be stopped by name, so these names must match the
-    /// StartCoroutine calls. The X acceleration is zeroed so the net settles.
+    /// StartCoroutine calls. The X acceleration is zeroed so the net settles, and the stiffness of
+    /// a stopped delay is released.
     /// </summary>
     public void StopSwingTheNet () {
         StopCoroutine ("PlaySwingTheNetWithDelay");
         StopCoroutine ("PlaySwingTheNet");
         NetObj.GetComponent<Cloth>().externalAcceleration = new Vector3(0f , 0f ,0f);
+        NetObj.GetComponent<Cloth>().bendingStiffness = 0;
     }
 
     /// <summary>
@@ -131,7 +133,10 @@ public class NetPillerScript : MonoBehaviour {
 
     public void BlackColorAnimate () {
         // The particle is stopped before Play so a second score restarts the burst instead of
-        // continuing the old one.
+        // continuing the old one. Both colour coroutines are stopped first, so an older fade does
+        // not write over the new flash.
+        StopCoroutine ("PlayBackColorAnimation");
+        StopCoroutine ("PlayNormalColorAnimation");
         StartCoroutine ("PlayBackColorAnimation");
         BurnParticle.Stop();
         BurnParticle.Play();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.Purchasing;
 
@@ -303,10 +304,9 @@ public class UnlockManager : MonoBehaviour
     {
         if (PlayerPrefsManager.HasKey(PlayerPrefsManager.LAST_PLAYED_DATE))
         {
-            // The string is parsed with the current culture, the same one used by
-            // setCurrentDateTime's ToString; a culture change between runs can make the parse
-            // throw.
-            LastPlayedDateTime = Convert.ToDateTime(PlayerPrefsManager.GetString(PlayerPrefsManager.LAST_PLAYED_DATE));
+            // The string is parsed with the invariant culture, the same one used by
+            // setCurrentDateTime's ToString, so a culture change between runs keeps it readable.
+            LastPlayedDateTime = Convert.ToDateTime(PlayerPrefsManager.GetString(PlayerPrefsManager.LAST_PLAYED_DATE), CultureInfo.InvariantCulture);
             LastPlayedDay = LastPlayedDateTime.Day;
             LastPlayedMonth = LastPlayedDateTime.Month;
             LastPlayedYear = LastPlayedDateTime.Year;
@@ -343,7 +343,7 @@ public class UnlockManager : MonoBehaviour
     public void setCurrentDateTime()
     {
         LastPlayedDateTime = CurrentDateTime;
-        PlayerPrefsManager.SetString(PlayerPrefsManager.LAST_PLAYED_DATE, LastPlayedDateTime.ToString());
+        PlayerPrefsManager.SetString(PlayerPrefsManager.LAST_PLAYED_DATE, LastPlayedDateTime.ToString(CultureInfo.InvariantCulture));
     }
 
     /// <summary>
@@ -532,9 +532,9 @@ public class UnlockManager : MonoBehaviour
     {
         if (!UnlockedSkinList[11])
         {
-            // Requires exactly 10 played skins; getTotalPlayedSkinCount also updates
+            // Requires at least 10 played skins; getTotalPlayedSkinCount also updates
             // PlayedSkinCount as a side effect.
-            if (getTotalPlayedSkinCount() == 10)
+            if (getTotalPlayedSkinCount() >= 10)
             {
                 UnlockedSkinList[11] = true;
                 PlayerPrefsManager.SetInt("UnlockedSkinList" + 11, 1);
@@ -549,7 +549,7 @@ public class UnlockManager : MonoBehaviour
     {
         if (!UnlockedSkinList[17])
         {
-            if (getTotalPlayedSkinCount() == 17)
+            if (getTotalPlayedSkinCount() >= 17)
             {
                 UnlockedSkinList[17] = true;
                 PlayerPrefsManager.SetInt("UnlockedSkinList" + 17, 1);

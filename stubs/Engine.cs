@@ -230,11 +230,17 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The argument is passed where the method takes one.
+        /// The argument is passed where the method takes one; an argument for a method that takes
+        /// none is refused with an error, and nothing starts.
         /// </summary>
         public Coroutine StartCoroutine(string methodName, object value)
         {
             MethodInfo method = Engine.Method(GetType(), methodName);
+            if (value != null && method.GetParameters().Length == 0)
+            {
+                Debug.Log("error: coroutine " + methodName + " takes no argument, but was started with one");
+                return null;
+            }
             object[] args = method.GetParameters().Length == 0 ? null : new[] { value };
             return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null), methodName);
         }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -53,6 +54,7 @@ public class UnlockTests
     [InlineData(10, 5, true)]
     [InlineData(11, 9, false)]
     [InlineData(11, 10, true)]
+    [InlineData(11, 11, true)]
     [InlineData(12, 29, false)]
     [InlineData(12, 30, true)]
     [InlineData(13, 19999, false)]
@@ -65,6 +67,7 @@ public class UnlockTests
     [InlineData(16, 10000, true)]
     [InlineData(17, 16, false)]
     [InlineData(17, 17, true)]
+    [InlineData(17, 18, true)]
     public void EachSkinUnlocksWhenItsRuleReachesItsThreshold(int skin, int value, bool unlocked)
     {
         string before = (value - 1).ToString();
@@ -126,6 +129,17 @@ public class UnlockTests
         System.IO.File.WriteAllLines(player.PrefsFile, new[] { "ConsecutiveDayCount=5", "LastPlayedDate=" + Player.Day(-2) });
         player.Start().Home().Do("quit");
         Assert.Equal("0", player.Pref("ConsecutiveDayCount"));
+    }
+
+    [Fact]
+    public void TheStreakKeepsTodaysDateWhenTheDevicesCultureChangesBetweenRuns()
+    {
+        Player player = new Player("ConsecutiveDayCount=2", "LastPlayedDate=" + Player.Day(-1)).Start();
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
+        player.Home().Restart();
+        CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+        player.Home();
+        Assert.Equal(3, UnlockManager.Instance.ConsecutiveDayCount);
     }
 
     [Fact]
