@@ -103,8 +103,7 @@ public class SkinManager : MonoBehaviour
     }
 
     public void SetProgressBarValue() {
-        float Value = (float)UnlockedCount / (float)UnlockedSkinList.Length;
-        ProgressBarImage.fillAmount = Value;
+        ProgressBarImage.fillAmount = (float)UnlockedCount / UnlockedSkinList.Length;
     }
 
     public void ShowUnlockRulesPopUp (int SkinIndex) {

@@ -52,7 +52,7 @@ public class SkinUnlockRulePopUp : MonoBehaviour
             MinMaxText.text = Achieved + "/" + Max;
             // For example, 7 of 20 goals shows "7/20" with a fill of 0.35. Achieved above Max
             // gives a fill over 1, which Image clamps.
-            ProgressBarImage.fillAmount = (float)Achieved / (float)Max;
+            ProgressBarImage.fillAmount = (float)Achieved / Max;
             ProgressParent.SetActive(true);
         }
         else
