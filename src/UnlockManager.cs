@@ -168,8 +168,7 @@ public class UnlockManager : MonoBehaviour
         {
             if (PlayerPrefsManager.HasKey("PlayedSkinList" + i))
             {
-                int valueTemp = PlayerPrefsManager.GetInt("PlayedSkinList" + i);
-                if (valueTemp == 0)
+                if (PlayerPrefsManager.GetInt("PlayedSkinList" + i) == 0)
                 {
                     PlayedSkinList[i] = false;
                 }
@@ -237,8 +236,7 @@ public class UnlockManager : MonoBehaviour
         {
             if (PlayerPrefsManager.HasKey("UnlockedSkinList" + i))
             {
-                int valueTemp = PlayerPrefsManager.GetInt("UnlockedSkinList" + i);
-                if (valueTemp == 0)
+                if (PlayerPrefsManager.GetInt("UnlockedSkinList" + i) == 0)
                 {
                     if (i != 0) UnlockedSkinList[i] = false;
                 }
@@ -672,19 +670,18 @@ public class UnlockManager : MonoBehaviour
     {
         Debug.Log("Success");
 
-        int i = index;
-        UnlockedSkinList[i] = true;
-        PlayerPrefsManager.SetInt("UnlockedSkinList" + i, 1);
+        UnlockedSkinList[index] = true;
+        PlayerPrefsManager.SetInt("UnlockedSkinList" + index, 1);
 
         if (SkinManager.instance != null)
         {
-            SkinManager.instance.UnlockedSkinList[i] = true;
+            SkinManager.instance.UnlockedSkinList[index] = true;
             SkinManager.instance.CalculatedTotalUnlockedCount();
-            SkinManager.instance.SkinItem[i].IsUnlocked = true;
+            SkinManager.instance.SkinItem[index].IsUnlocked = true;
             SkinManager.instance.HideUnlockRulesPopUp();
         }
 
-        Debug.Log("Skin Unlocked " + i + " purchased");
+        Debug.Log("Skin Unlocked " + index + " purchased");
 
     }
 
