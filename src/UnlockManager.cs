@@ -114,11 +114,11 @@ public class UnlockManager : MonoBehaviour
         getLastDateTime();
         CalculateForConsecutiveDays();
         setConsecutiveCount();
-        setCurrentDateTime(); //3
-                              //logic for consecutive days end
+        setCurrentDateTime();
+        //logic for consecutive days end
 
 
-        getPlayedSkinList(); // 10
+        getPlayedSkinList();
 
 
         // These checks run after the streak update so they see today's count; the five checks can
