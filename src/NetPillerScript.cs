@@ -101,11 +101,11 @@ public class NetPillerScript : MonoBehaviour {
     /// </summary>
     public IEnumerator PlaySwingTheNet (GameObject Obj) {
         float Value = 14;
-        Vector3 exlr = Obj.GetComponent<Cloth>().externalAcceleration;
+        Vector3 Acceleration = Obj.GetComponent<Cloth>().externalAcceleration;
         for (int i=0 ; i<14 ; i++) {
-            Obj.GetComponent<Cloth>().externalAcceleration = new Vector3(Value , exlr.y , exlr.z);
+            Obj.GetComponent<Cloth>().externalAcceleration = new Vector3(Value , Acceleration.y , Acceleration.z);
             yield return new WaitForSeconds(0.2f);
-            Obj.GetComponent<Cloth>().externalAcceleration = new Vector3(-Value , exlr.y , exlr.z);
+            Obj.GetComponent<Cloth>().externalAcceleration = new Vector3(-Value , Acceleration.y , Acceleration.z);
             yield return new WaitForSeconds(0.2f);
             Value --;
         }
@@ -120,11 +120,11 @@ public class NetPillerScript : MonoBehaviour {
         NetObj.GetComponent<Cloth>().bendingStiffness = 0;
         yield return new WaitForEndOfFrame();
         float Value = 10;
-        Vector3 exlr = Obj.GetComponent<Cloth>().externalAcceleration;
+        Vector3 Acceleration = Obj.GetComponent<Cloth>().externalAcceleration;
         for (int i=0 ; i<10 ; i++) {
-            Obj.GetComponent<Cloth>().externalAcceleration = new Vector3(Value , exlr.y , exlr.z);
+            Obj.GetComponent<Cloth>().externalAcceleration = new Vector3(Value , Acceleration.y , Acceleration.z);
             yield return new WaitForSeconds(0.2f);
-            Obj.GetComponent<Cloth>().externalAcceleration = new Vector3(-Value , exlr.y , exlr.z);
+            Obj.GetComponent<Cloth>().externalAcceleration = new Vector3(-Value , Acceleration.y , Acceleration.z);
             yield return new WaitForSeconds(0.2f);
             Value --;
         }
