@@ -670,18 +670,19 @@ public class UnlockManager : MonoBehaviour
     {
         Debug.Log("Success");
 
-        UnlockedSkinList[index] = true;
-        PlayerPrefsManager.SetInt("UnlockedSkinList" + index, 1);
+        int i = index;
+        UnlockedSkinList[i] = true;
+        PlayerPrefsManager.SetInt("UnlockedSkinList" + i, 1);
 
         if (SkinManager.instance != null)
         {
-            SkinManager.instance.UnlockedSkinList[index] = true;
+            SkinManager.instance.UnlockedSkinList[i] = true;
             SkinManager.instance.CalculatedTotalUnlockedCount();
-            SkinManager.instance.SkinItem[index].IsUnlocked = true;
+            SkinManager.instance.SkinItem[i].IsUnlocked = true;
             SkinManager.instance.HideUnlockRulesPopUp();
         }
 
-        Debug.Log("Skin Unlocked " + index + " purchased");
+        Debug.Log("Skin Unlocked " + i + " purchased");
 
     }
 
